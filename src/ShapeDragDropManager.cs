@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using Commons.Entities;
+using Commons.Entities.Sprites;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+namespace Commons.Components
+{
+	/// <summary>
+	/// Drag manager that is also its own owner; pieces are enlarged while dragged and snap onto a
+	/// highlight outline when dropped near it.
+	/// </summary>
+	public class ShapeDragDropManager : DragDropManager<ShapePuzzle>, IDragDropManagerOwner<ShapePuzzle>
+	{
+		public static float Scale = 1f;
+		public static float PuzzleStartScale = 0.4f;
+		public bool CanDragSnapped;
+		public Action<ShapePuzzle> OnDropped;
+		public Action<ShapePuzzle> OnDragFeedback;
+		public List<ShapePuzzle> Highlights { get; set; }
+
+		public ShapeDragDropManager()
+			: base(null)
+		{
+			// The base constructor cannot pass this, so the owner is set here after construction.
+			owner = this;
+		}
+
+		public new void Clear()
+		{
+			base.Clear();
+		}
+
+		public void Add(ShapePuzzle sp)
+		{
+			base.Add(sp);
+		}
+
+		public override void Update(GameTime gameTime)
+		{
+			base.Update(gameTime);
+			// Arrow keys nudge the most recently dropped piece by one pixel per press.
+			if (LastDropped != null){
+				if (InputHandler.KeyboardPressed(Keys.Left))
+				{
+					LastDropped.Position.X--;
+				}
+				if (InputHandler.KeyboardPressed(Keys.Right))
+				{
+					LastDropped.Position.X++;
+				}
+				if (InputHandler.KeyboardPressed(Keys.Up))
+				{
+					LastDropped.Position.Y--;
+				}
+				if (InputHandler.KeyboardPressed(Keys.Down))
+				{
+					LastDropped.Position.Y++;
+				}
+			}
+		}
+
+		protected override bool CanReturnSpriteAsDragged(ShapePuzzle sprite, Point point, Point tp, Func<Sprite, bool> isDragable)
+		{
+			if (sprite.Snapped)
+			{
+				// A snapped piece stays fixed unless both the manager and the piece allow dragging
+				// it.
+				if (!this.CanDragSnapped || !(sprite).CanBeDraggedWhenSnapped )
+				{
+					return false;
+				}
+			}
+			return base.CanReturnSpriteAsDragged(sprite, point, tp, isDragable);
+		}
+
+		protected override Sprite UpdateSprites(bool returnDragged, Func<Sprite, bool> isDragable)
+		{
+			Sprite result = base.UpdateSprites(returnDragged, isDragable);
+			// Scale changes happen only on the frame the dragged sprite changes, not on every
+			// update.
+			if (LastDragged != Dragged)
+			{
+				if (Dragged != null && !Dragged.IsHighlight)
+				{
+					SetPuzzleFinalScale(Dragged);
+					return result;
+				}
+				else
+				{
+					if (LastDragged != null)
+					{
+						if (!(LastDragged as ShapePuzzle).Snapped && !LastDragged.IsHighlight)
+						{
+							// A piece released without snapping shrinks back to its start scale;
+							// snapped pieces keep the final scale.
+							LastDragged.Scale = PuzzleStartScale;
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		void SetPuzzleFinalScale(Commons.Entities.Sprites.Sprite Dragged)
+		{
+			if (Dragged.Scale != Scale)
+			{
+				Dragged.Scale = Scale;
+				if (Dragged is ShapePuzzle && !((Dragged as ShapePuzzle).Snapped))
+				{
+					SetDraggedPositionWhenScaling((Dragged), true);
+					Log.AddInfo("snaped");
+				}
+			}
+		}
+
+		static void SetDraggedPositionWhenScaling(Commons.Entities.Sprites.Sprite Dragged, bool scalingUP)
+		{
+			// Scaling up moves the piece up and left by a quarter of its frame size, and scaling
+			// down moves it back by the same amount, so the two calls cancel out.
+			int sign = scalingUP ? -1 : 1;
+			Dragged.SetPosition(Vector2Ext.MoveBy((Dragged.Position), sign * Dragged.FrameWidth / 4, sign * Dragged.FrameHeight / 4));
+		}
+
+		public void ShowDraggingFeedback(Sprite Dragged)
+		{
+			ShapePuzzle hihglight;
+			ShapePuzzle cDragged = Dragged as ShapePuzzle;
+			// The highlight is hidden when the piece moves away, but it is not cleared, so
+			// HandleDrop can still read it.
+			if (cDragged.HighlightPossible)
+			{
+				if (IsDraggedInSnapablePosition(cDragged, out hihglight))
+				{
+					cDragged.Highlight = hihglight;
+					hihglight.Visible = true;
+				}
+				else
+				if (cDragged.Highlight != null)
+				{
+					cDragged.Highlight.Visible = false;
+				}
+			}
+			if (OnDragFeedback != null)
+			{
+				OnDragFeedback.Invoke(cDragged);
+			}
+		}
+
+		bool IsDraggedInSnapablePosition(ShapePuzzle Dragged, out ShapePuzzle hihglight)
+		{
+			hihglight = null;
+			if (Dragged != null && Dragged.HighlightPossible)
+			{
+				foreach (var h in Dragged.Highlights)
+				{
+					var d = Vector2Ext.DistanceAbs(Dragged.Position, h.Position);
+					// A piece counts as near an outline when it is within 50 units on both axes;
+					// the first matching outline in the list wins.
+					if (d.X < 50 && d.Y < 50)
+					{
+						hihglight = h;
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		public void HandleDrop()
+		{
+			LastDropped = LastDragged;
+			ShapePuzzle hihglight;
+			if (IsDraggedInSnapablePosition(LastDragged, out hihglight))
+			{
+				// Snaps to the piece's stored Highlight, which may differ from the outline just
+				// matched.
+				LastDragged.SetPosition((LastDragged.Highlight.Position));
+				LastDragged.Snapped = true;
+				SetPuzzleFinalScale(LastDragged);
+				AudioService.PlaySound("fairy");
+				LastDragged.Highlight.Visible = false;
+				if (OnDropped != null)
+				{
+					OnDropped.Invoke(LastDragged);
+				}
+			}
+			else
+			{
+				if (!(LastDragged).IsHighlight)
+				{
+					// Undoes the offset added when scaling up, so the piece ends up where it was
+					// picked up.
+					SetDraggedPositionWhenScaling(LastDragged, false);
+				}
+			}
+		}
+
+
+	}
+
+}
