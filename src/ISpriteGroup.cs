@@ -1,0 +1,6 @@
+namespace Commons.Entities
+{
+	public interface ISpriteGroup<T>
+	{
+	}
+}
