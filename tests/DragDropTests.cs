@@ -13,13 +13,16 @@ namespace Commons.Tests
 	public class DragDropTests : GameTests
 	{
 		ShapeDragDropManager manager = new ShapeDragDropManager();
-		ShapePuzzle piece = Piece(100, 200);
-		ShapePuzzle outline = Piece(300, 40);
+		ShapePuzzle piece;
+		ShapePuzzle outline;
 		List<ShapePuzzle> dropped = new List<ShapePuzzle>();
 		int feedbacks;
 
+		// Made here, not in field initializers, which run before the base class starts the game.
 		public DragDropTests()
 		{
+			piece = Piece(100, 200);
+			outline = Piece(300, 40);
 			outline.IsHighlight = true;
 			outline.Visible = false;
 			piece.Scale = ShapeDragDropManager.PuzzleStartScale;
