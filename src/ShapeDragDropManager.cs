@@ -128,19 +128,18 @@ namespace Commons.Components
 		{
 			ShapePuzzle hihglight;
 			ShapePuzzle cDragged = Dragged as ShapePuzzle;
-			// The highlight is hidden when the piece moves away, but it is not cleared, so
-			// HandleDrop can still read it.
+			// The highlight shown last is hidden, and shown again only while the piece is still
+			// near it; it is not cleared.
 			if (cDragged.HighlightPossible)
 			{
+				if (cDragged.Highlight != null)
+				{
+					cDragged.Highlight.Visible = false;
+				}
 				if (IsDraggedInSnapablePosition(cDragged, out hihglight))
 				{
 					cDragged.Highlight = hihglight;
 					hihglight.Visible = true;
-				}
-				else
-				if (cDragged.Highlight != null)
-				{
-					cDragged.Highlight.Visible = false;
 				}
 			}
 			if (OnDragFeedback != null)
@@ -175,8 +174,8 @@ namespace Commons.Components
 			ShapePuzzle hihglight;
 			if (IsDraggedInSnapablePosition(LastDragged, out hihglight))
 			{
-				// Snaps to the piece's stored Highlight, which may differ from the outline just
-				// matched.
+				// Snaps onto the outline just matched, which becomes the piece's Highlight.
+				LastDragged.Highlight = hihglight;
 				LastDragged.SetPosition((LastDragged.Highlight.Position));
 				LastDragged.Snapped = true;
 				SetPuzzleFinalScale(LastDragged);
@@ -189,10 +188,9 @@ namespace Commons.Components
 			}
 			else
 			{
-				if (!(LastDragged).IsHighlight)
+				if (!(LastDragged).IsHighlight && !LastDragged.Snapped)
 				{
-					// Undoes the offset added when scaling up, so the piece ends up where it was
-					// picked up.
+					// Undoes the offset added when scaling up, which a snapped piece never got.
 					SetDraggedPositionWhenScaling(LastDragged, false);
 				}
 			}

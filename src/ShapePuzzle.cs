@@ -11,7 +11,7 @@ namespace Commons.Entities
 		public bool Snapped;
 		public bool CanBeDraggedWhenSnapped;
 		public bool IsHighlight;
-		// The outline matched last while dragging; it stays set when the piece moves away.
+		// The outline matched last while dragging or on the drop; it stays set when the piece moves away.
 		public ShapePuzzle Highlight;
 		public List<ShapePuzzle> Highlights;
 

@@ -87,19 +87,40 @@ namespace Commons.Tests
 			Assert.Same(piece, manager.LastDropped);
 			Frame(0, 0, true);
 			Assert.Null(manager.Dragged);
+			// Clicked within reach of another outline, it snaps onto that one, not the one it remembers.
+			ShapePuzzle near = Piece(120, 180);
+			piece.Highlights.Add(near);
+			Frame(150, 210, false);
+			Frame(150, 210, true);
+			Frame(150, 210, false);
+			Assert.Equal(near.Position, piece.Position);
+		}
+
+		[Fact]
+		public void MovingStraightIntoAnotherOutlinesReachHidesTheFirst()
+		{
+			ShapePuzzle next = Piece(300, 120);
+			piece.Highlights.Add(next);
+			Frame(110, 210, true);
+			Frame(340, 80, true);
+			Frame(340, 160, true);
+			Assert.False(outline.Visible);
+			Assert.Same(next, piece.Highlight);
 		}
 
 		[Theory]
 		[InlineData(false, true, false)]
 		[InlineData(true, false, false)]
 		[InlineData(true, true, true)]
-		public void SnappedPieceIsPickedUpOnlyWhenManagerAndPieceAllowIt(bool canDragSnapped, bool canBeDraggedWhenSnapped, bool picked)
+		public void SnappedPieceIsPickedUpOnlyWhenManagerAndPieceAllowItAndStaysWhereItIsDropped(bool canDragSnapped, bool canBeDraggedWhenSnapped, bool picked)
 		{
 			piece.Snapped = true;
 			manager.CanDragSnapped = canDragSnapped;
 			piece.CanBeDraggedWhenSnapped = canBeDraggedWhenSnapped;
 			Frame(110, 210, true);
 			Assert.Equal(picked, manager.Dragged == piece);
+			Frame(110, 210, false);
+			Assert.Equal(new Vector2(100, 200), piece.Position);
 		}
 
 		[Fact]
