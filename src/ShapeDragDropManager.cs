@@ -126,7 +126,7 @@ namespace Commons.Components
 
 		public void ShowDraggingFeedback(Sprite Dragged)
 		{
-			ShapePuzzle hihglight;
+			ShapePuzzle highlight;
 			ShapePuzzle cDragged = Dragged as ShapePuzzle;
 			// The highlight shown last is hidden, and shown again only while the piece is still
 			// near it; it is not cleared.
@@ -136,10 +136,10 @@ namespace Commons.Components
 				{
 					cDragged.Highlight.Visible = false;
 				}
-				if (IsDraggedInSnapablePosition(cDragged, out hihglight))
+				if (IsDraggedInSnapablePosition(cDragged, out highlight))
 				{
-					cDragged.Highlight = hihglight;
-					hihglight.Visible = true;
+					cDragged.Highlight = highlight;
+					highlight.Visible = true;
 				}
 			}
 			if (OnDragFeedback != null)
@@ -148,9 +148,9 @@ namespace Commons.Components
 			}
 		}
 
-		bool IsDraggedInSnapablePosition(ShapePuzzle Dragged, out ShapePuzzle hihglight)
+		bool IsDraggedInSnapablePosition(ShapePuzzle Dragged, out ShapePuzzle highlight)
 		{
-			hihglight = null;
+			highlight = null;
 			if (Dragged != null && Dragged.HighlightPossible)
 			{
 				foreach (var h in Dragged.Highlights)
@@ -160,7 +160,7 @@ namespace Commons.Components
 					// the first matching outline in the list wins.
 					if (d.X < 50 && d.Y < 50)
 					{
-						hihglight = h;
+						highlight = h;
 						return true;
 					}
 				}
@@ -171,11 +171,11 @@ namespace Commons.Components
 		public void HandleDrop()
 		{
 			LastDropped = LastDragged;
-			ShapePuzzle hihglight;
-			if (IsDraggedInSnapablePosition(LastDragged, out hihglight))
+			ShapePuzzle highlight;
+			if (IsDraggedInSnapablePosition(LastDragged, out highlight))
 			{
 				// Snaps onto the outline just matched, which becomes the piece's Highlight.
-				LastDragged.Highlight = hihglight;
+				LastDragged.Highlight = highlight;
 				LastDragged.SetPosition((LastDragged.Highlight.Position));
 				LastDragged.Snapped = true;
 				SetPuzzleFinalScale(LastDragged);
