@@ -103,59 +103,59 @@ namespace Commons.Components
 			return result;
 		}
 
-		void SetPuzzleFinalScale(Commons.Entities.Sprites.Sprite Dragged)
+		void SetPuzzleFinalScale(Commons.Entities.Sprites.Sprite dragged)
 		{
-			if (Dragged.Scale != Scale)
+			if (dragged.Scale != Scale)
 			{
-				Dragged.Scale = Scale;
-				if (Dragged is ShapePuzzle && !((Dragged as ShapePuzzle).Snapped))
+				dragged.Scale = Scale;
+				if (dragged is ShapePuzzle && !((dragged as ShapePuzzle).Snapped))
 				{
-					SetDraggedPositionWhenScaling((Dragged), true);
+					SetDraggedPositionWhenScaling((dragged), true);
 					Log.AddInfo("snaped");
 				}
 			}
 		}
 
-		static void SetDraggedPositionWhenScaling(Commons.Entities.Sprites.Sprite Dragged, bool scalingUP)
+		static void SetDraggedPositionWhenScaling(Commons.Entities.Sprites.Sprite dragged, bool scalingUP)
 		{
 			// Scaling up moves the piece up and left by a quarter of its frame size, and scaling
 			// down moves it back by the same amount, so the two calls cancel out.
 			int sign = scalingUP ? -1 : 1;
-			Dragged.SetPosition(Vector2Ext.MoveBy((Dragged.Position), sign * Dragged.FrameWidth / 4, sign * Dragged.FrameHeight / 4));
+			dragged.SetPosition(Vector2Ext.MoveBy((dragged.Position), sign * dragged.FrameWidth / 4, sign * dragged.FrameHeight / 4));
 		}
 
-		public void ShowDraggingFeedback(Sprite Dragged)
+		public void ShowDraggingFeedback(Sprite dragged)
 		{
 			ShapePuzzle highlight;
-			ShapePuzzle cDragged = Dragged as ShapePuzzle;
+			ShapePuzzle draggedPiece = dragged as ShapePuzzle;
 			// The highlight shown last is hidden, and shown again only while the piece is still
 			// near it; it is not cleared.
-			if (cDragged.HighlightPossible)
+			if (draggedPiece.HighlightPossible)
 			{
-				if (cDragged.Highlight != null)
+				if (draggedPiece.Highlight != null)
 				{
-					cDragged.Highlight.Visible = false;
+					draggedPiece.Highlight.Visible = false;
 				}
-				if (IsDraggedInSnapablePosition(cDragged, out highlight))
+				if (IsDraggedInSnapablePosition(draggedPiece, out highlight))
 				{
-					cDragged.Highlight = highlight;
+					draggedPiece.Highlight = highlight;
 					highlight.Visible = true;
 				}
 			}
 			if (OnDragFeedback != null)
 			{
-				OnDragFeedback.Invoke(cDragged);
+				OnDragFeedback.Invoke(draggedPiece);
 			}
 		}
 
-		bool IsDraggedInSnapablePosition(ShapePuzzle Dragged, out ShapePuzzle highlight)
+		bool IsDraggedInSnapablePosition(ShapePuzzle dragged, out ShapePuzzle highlight)
 		{
 			highlight = null;
-			if (Dragged != null && Dragged.HighlightPossible)
+			if (dragged != null && dragged.HighlightPossible)
 			{
-				foreach (var h in Dragged.Highlights)
+				foreach (var h in dragged.Highlights)
 				{
-					var d = Vector2Ext.DistanceAbs(Dragged.Position, h.Position);
+					var d = Vector2Ext.DistanceAbs(dragged.Position, h.Position);
 					// A piece counts as near an outline when it is within 50 units on both axes;
 					// the first matching outline in the list wins.
 					if (d.X < 50 && d.Y < 50)
