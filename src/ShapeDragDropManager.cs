@@ -67,7 +67,7 @@ namespace Commons.Components
 			{
 				// A snapped piece stays fixed unless both the manager and the piece allow dragging
 				// it.
-				if (!this.CanDragSnapped || !(sprite).CanBeDraggedWhenSnapped )
+				if (!CanDragSnapped || !sprite.CanBeDraggedWhenSnapped)
 				{
 					return false;
 				}
@@ -91,7 +91,7 @@ namespace Commons.Components
 				{
 					if (LastDragged != null)
 					{
-						if (!(LastDragged as ShapePuzzle).Snapped && !LastDragged.IsHighlight)
+						if (!LastDragged.Snapped && !LastDragged.IsHighlight)
 						{
 							// A piece released without snapping shrinks back to its start scale;
 							// snapped pieces keep the final scale.
@@ -103,25 +103,25 @@ namespace Commons.Components
 			return result;
 		}
 
-		void SetPuzzleFinalScale(Commons.Entities.Sprites.Sprite dragged)
+		void SetPuzzleFinalScale(Sprite dragged)
 		{
 			if (dragged.Scale != Scale)
 			{
 				dragged.Scale = Scale;
-				if (dragged is ShapePuzzle && !((dragged as ShapePuzzle).Snapped))
+				if (dragged is ShapePuzzle && !(dragged as ShapePuzzle).Snapped)
 				{
-					SetDraggedPositionWhenScaling((dragged), true);
+					SetDraggedPositionWhenScaling(dragged, true);
 					Log.AddInfo("snaped");
 				}
 			}
 		}
 
-		static void SetDraggedPositionWhenScaling(Commons.Entities.Sprites.Sprite dragged, bool scalingUP)
+		static void SetDraggedPositionWhenScaling(Sprite dragged, bool scalingUP)
 		{
 			// Scaling up moves the piece up and left by a quarter of its frame size, and scaling
 			// down moves it back by the same amount, so the two calls cancel out.
 			int sign = scalingUP ? -1 : 1;
-			dragged.SetPosition(Vector2Ext.MoveBy((dragged.Position), sign * dragged.FrameWidth / 4, sign * dragged.FrameHeight / 4));
+			dragged.SetPosition(Vector2Ext.MoveBy(dragged.Position, sign * dragged.FrameWidth / 4, sign * dragged.FrameHeight / 4));
 		}
 
 		public void ShowDraggingFeedback(Sprite dragged)
@@ -176,7 +176,7 @@ namespace Commons.Components
 			{
 				// Snaps onto the outline just matched, which becomes the piece's Highlight.
 				LastDragged.Highlight = highlight;
-				LastDragged.SetPosition((LastDragged.Highlight.Position));
+				LastDragged.SetPosition(LastDragged.Highlight.Position);
 				LastDragged.Snapped = true;
 				SetPuzzleFinalScale(LastDragged);
 				AudioService.PlaySound("fairy");
@@ -188,7 +188,7 @@ namespace Commons.Components
 			}
 			else
 			{
-				if (!(LastDragged).IsHighlight && !LastDragged.Snapped)
+				if (!LastDragged.IsHighlight && !LastDragged.Snapped)
 				{
 					// Undoes the offset added when scaling up, which a snapped piece never got.
 					SetDraggedPositionWhenScaling(LastDragged, false);

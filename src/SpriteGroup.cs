@@ -176,7 +176,7 @@ namespace Commons.Components
 			foreach (T sp in addAtEnd)
 			{
 				AddSprite(sp);
-				SpriteGroup<T>.StartFloat(sp);
+				StartFloat(sp);
 			}
 			addAtEnd.Clear();
 			DeleteNotAlive();
