@@ -86,8 +86,7 @@ namespace Commons.Components
 		{
 			for (int i = sprites.Count - 1; i >= 0; i--)
 			{
-				var s = sprites[i];
-				sprites.Remove(s);
+				sprites.Remove(sprites[i]);
 			}
 			Stopped = true;
 		}
