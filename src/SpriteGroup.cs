@@ -120,12 +120,12 @@ namespace Commons.Components
 			}
 		}
 
-		private static void StartFloat(T sp, int floatRadius = 50, float FloatSpeed = 0.3f)
+		private static void StartFloat(T sp, int floatRadius = 50, float floatSpeed = 0.3f)
 		{
 			// Each axis independently gets plus or minus the speed, so sprites drift diagonally in
 			// one of four directions.
-			var speedX = Sprite.GetNextRandom() > 0.5 ? -FloatSpeed : FloatSpeed;
-			var speedY = Sprite.GetNextRandom() > 0.5 ? -FloatSpeed : FloatSpeed;
+			var speedX = Sprite.GetNextRandom() > 0.5 ? -floatSpeed : floatSpeed;
+			var speedY = Sprite.GetNextRandom() > 0.5 ? -floatSpeed : floatSpeed;
 			sp.Velocity = new Vector2(speedX, speedY);
 			sp.Float = true;
 			sp.FloatRadius = floatRadius;
