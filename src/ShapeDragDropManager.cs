@@ -32,7 +32,7 @@ namespace Commons.Components
 			base.Clear();
 		}
 
-		public void Add(ShapePuzzle sp)
+		public new void Add(ShapePuzzle sp)
 		{
 			base.Add(sp);
 		}

@@ -32,7 +32,7 @@ namespace Commons.Components
 			Visible = true;
 		}
 
-		public bool Visible
+		public new bool Visible
 		{
 			get
 			{
